@@ -1,0 +1,9 @@
+using System.Security.Cryptography;
+using Newtonsoft.Json;
+
+namespace QuasaRio.Payment.CCBPay
+{
+    public class Tools
+    {
+    }
+}

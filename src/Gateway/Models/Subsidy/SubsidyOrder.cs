@@ -1,0 +1,9 @@
+namespace QuasaRio.Payment.Gateway.Models.Subsidy
+{
+    public class SubsidyOrder
+    {
+        public SubsidyOrder()
+        {
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using Microsoft.AspNetCore.Http;
+using System.Threading.Tasks;
+using QuasaRio.Payment.ICBCPay.Models.BaseModels;
+using QuasaRio.Payment.ICBCPay.Models.Payment;
+
+namespace QuasaRio.Payment.ICBCPay.Payment.Notice
+{
+    /// <summary>
+    /// 订单交易通知可选设置
+    /// </summary>
+    public interface IICBCPaymentNotice
+    {
+        /// <summary>
+        /// 接收订单交易结果异步通知
+        /// </summary>
+        /// <param name="trade">订单交易结果对象</param>
+        /// <param name="baseTradeNotice">返回Base对象</param>
+        /// <param name="context">http请求参数</param>
+        /// <returns></returns>
+        Task<bool> ReceiveTradeNotice(TradeNotice trade, BaseNotice<TradeNotice> baseTradeNotice, HttpContext context);
+    }
+}

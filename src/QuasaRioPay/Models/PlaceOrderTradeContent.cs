@@ -1,0 +1,14 @@
+using Newtonsoft.Json;
+using QuasaRio.Payment.Gateway;
+
+namespace QuasaRio.Payment.QuasaRioPay.Models
+{
+    public class PlaceOrderTradeContent : BaseTradeData
+    {
+
+        public T GetBusinessData<T>(string merchantKey) where T : class
+        {
+            return JsonConvert.DeserializeObject<T>(GatewayTools.Decode(this.Data, merchantKey));
+        }
+    }
+}
