@@ -36,6 +36,7 @@ namespace QuasaRio.Payment
         public static IServiceCollection AddPaymentGateway<T>(this IServiceCollection services, Action<GatewayOptions> options) where T : class, IGatewayService
         {
             services.Configure(options);
+            services.AddHttpClient();
 
             services.AddSingleton<IGatewayService, T>();
             services.AddSingleton<QuasaRio.Payment.ABCPay.Gateway.IGatewayPayment, QuasaRio.Payment.ABCPay.Gateway.GatewayPayment>();

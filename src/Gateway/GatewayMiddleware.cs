@@ -86,7 +86,7 @@ namespace QuasaRio.Payment.Gateway
                     {
                         placeOrderResult = await (Task<PlaceOrderResult>)DynamicExecute(context.RequestServices, channelConfig, DynamicExecuteMethod.支付下单, context, options, merchantConfigure.GetOrder(), placeOrder, channelConfig);
                     }
-                    gatewayService?.OnPlaceOrderAfter(publicParameter.MerchantNo, placeOrder, placeOrderResult);
+                    placeOrderResult = gatewayService?.OnPlaceOrderAfter(publicParameter.MerchantNo, placeOrder, placeOrderResult);
                     reData = PublicParameter.CreateResult(publicParameter.MerchantNo, key, placeOrderResult);
                 }
                 else
@@ -164,7 +164,7 @@ namespace QuasaRio.Payment.Gateway
                             queryOrderResult = await (Task<QueryOrderResult>)DynamicExecute(context.RequestServices, channelConfig, DynamicExecuteMethod.查询订单, context, options, merchantConfigure.GetOrder(), queryOrder, channelConfig);
                         }
                     }
-                    gatewayService?.OnQueryOrderAfter(publicParameter.MerchantNo, queryOrder, queryOrderResult);
+                    queryOrderResult = gatewayService?.OnQueryOrderAfter(publicParameter.MerchantNo, queryOrder, queryOrderResult);
                     reData = PublicParameter.CreateResult(publicParameter.MerchantNo, key, queryOrderResult);
                 }
                 else
@@ -207,7 +207,7 @@ namespace QuasaRio.Payment.Gateway
                     // Unlike placing an order, the subsidy path always calls the channel, whatever
                     // the amount.
                     PlaceOrderResult placeOrderResult = (await (Task<PlaceOrderResult>)DynamicExecute(context.RequestServices, channelConfig, DynamicExecuteMethod.支付下单, context, options, merchantConfigure.GetOrder(), placeOrder, channelConfig));
-                    gatewayService?.OnPlaceOrderAfter(publicParameter.MerchantNo, placeOrder, placeOrderResult);
+                    placeOrderResult = gatewayService?.OnPlaceOrderAfter(publicParameter.MerchantNo, placeOrder, placeOrderResult);
                     reData = PublicParameter.CreateResult(publicParameter.MerchantNo, key, placeOrderResult);
                 }
                 else

@@ -14,6 +14,7 @@ using QuasaRio.Payment.Gateway;
 using QuasaRio.Payment.Gateway.Models.Payment;
 using PlaceOrderResult = QuasaRio.Payment.Gateway.Models.Payment.PlaceOrderResult;
 using QueryOrderResult = QuasaRio.Payment.Gateway.Models.Payment.QueryOrderResult;
+using QueryOrder = QuasaRio.Payment.Gateway.Models.Payment.QueryOrder;
 
 namespace QuasaRio.Payment.ABCPay.Gateway
 {
@@ -182,9 +183,8 @@ namespace QuasaRio.Payment.ABCPay.Gateway
             // servlet path.
             var placeOrderList = await ABCTools.RequestSend<PlaceOrderRequest, GatewayPayment>(MethodBase.GetCurrentMethod(), bd, op, httpClientFactory, this.logger, "ebus/trustpay/ReceiveMerchantTrxReqServlet");
 
-            // No wrapper element name is passed here, whereas QueryOrder reads the TrxResponse
-            // wrapper.
-            var placeOrderResult = placeOrderList.GetResult<ABCPay.Models.Payment.PlaceOrderResult>(null);
+            // The reply is read from the TrxResponse wrapper, as QueryOrder reads it.
+            var placeOrderResult = placeOrderList.GetResult<ABCPay.Models.Payment.PlaceOrderResult>("TrxResponse");
 
             var res = new PlaceOrderResult();
             // The code starts as success and is switched to failure only when the bank reply
@@ -233,12 +233,14 @@ namespace QuasaRio.Payment.ABCPay.Gateway
             var queryOrderListResult = await ABCTools.RequestSend<QueryOrderRequest, GatewayPayment>(MethodBase.GetCurrentMethod(), queryOrderRequest, op, httpClientFactory, this.logger, "ebus/trustpay/ReceiveMerchantTrxReqServlet");
 
             var queryOrderResult = queryOrderListResult.GetResult<ABCPay.Models.Payment.QueryOrderResult>("TrxResponse");
+            // A failed query carries no order record, so its fields are read from an empty one.
+            var bankOrder = queryOrderResult.IsSucceed ? queryOrderResult.QueryOrder : new ABCPay.Models.Payment.QueryOrder();
             DateTime? paymentDateTime = null;
 
             long szAccDate;
             // The accounting date is used only when it parses as a number with at least 14 digits
             // in yyyyMMddHHmmss form. Otherwise PaymentTime stays null.
-            if (long.TryParse(queryOrderResult.QueryOrder.szAccDate, out szAccDate))
+            if (long.TryParse(bankOrder.szAccDate, out szAccDate))
             {
                 if (szAccDate.ToString().Length >= 14)
                     paymentDateTime = DateTime.ParseExact(szAccDate.ToString(), "yyyyMMddHHmmss", System.Globalization.CultureInfo.CurrentCulture);
@@ -247,7 +249,7 @@ namespace QuasaRio.Payment.ABCPay.Gateway
             var res = new QueryOrderResult
             {
                 ResultCode = PlaceOrderResultResultCode.成功,
-                ChannelOrderNumber = queryOrderResult.QueryOrder.ThirdOrderNo,
+                ChannelOrderNumber = bankOrder.ThirdOrderNo,
                 MerchantOrderNumber = order.Value<string>("MerchantOrderNumber"),
                 OrderAmount = order.Value<int>("OrderAmount"),
                 OrderStatus = order.Value<int>("OrderStatus"),
@@ -263,7 +265,7 @@ namespace QuasaRio.Payment.ABCPay.Gateway
             }
             else
             {
-                switch (queryOrderResult.QueryOrder.Status)
+                switch (bankOrder.Status)
                 {
                     // Bank statuses 03, 04 and 05 set status 2, the same value a verified notice
                     // reports. Any other status keeps the stored value.

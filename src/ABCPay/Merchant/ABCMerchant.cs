@@ -73,9 +73,8 @@ namespace QuasaRio.Payment.ABCPay.Merchant
         public async Task<RegisterMerchantUploadFileResult> RegisterMerchantUploadFile(RegisterMerchantUploadFileRequest registerMerchantUploadFileRequest)
         {
 
-            // The upload reply is mapped from the whole Message, not from TrxResponse.
             return (await ABCTools.RequestSend(MethodBase.GetCurrentMethod(), registerMerchantUploadFileRequest, options, httpClientFactory, logger, MERCHANT_URL))
-            .GetResult<RegisterMerchantUploadFileResult>();
+            .GetResult<RegisterMerchantUploadFileResult>("TrxResponse");
         }
         /// <summary>
         /// 商户附加信息补录申请

@@ -32,9 +32,7 @@ public class ABCPayment : IABCPayment
             await ABCTools.RequestSend<PlaceOrderRequest, ABCPayment>(MethodBase.GetCurrentMethod(),
                 placeOrderRequest, options, httpClientFactory, logger,
                 "ebus/trustpay/ReceiveMerchantTrxReqServlet");
-        // PlaceOrder passes null as the result key, while QueryOrder passes "TrxResponse". The two
-        // calls are not interchangeable.
-        return result.GetResult<PlaceOrderResult>(null);
+        return result.GetResult<PlaceOrderResult>("TrxResponse");
     }
 
     public async Task<QueryOrderResult> QueryOrder(QueryOrderRequest queryOrderRequest)

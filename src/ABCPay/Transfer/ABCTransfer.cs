@@ -69,9 +69,7 @@ public class ABCTransfer : IABCTransfer
             await ABCTools.RequestSend<OutPayRequest, ABCTransfer>(MethodBase.GetCurrentMethod(),
                 outPayRequest, options, httpClientFactory, logger,
                 "ebus/trustpay/ReceiveMerchantTrxReqServlet");
-        // This passes null as the result key, where most methods pass "TrxResponse". Keep that
-        // difference if the result type or the call changes.
-        return result.GetResult<OutPayResult>(null);
+        return result.GetResult<OutPayResult>("TrxResponse");
     }
 
     public async Task<OrderSyncOkResult> SubsidyOrderTransferOk(OrderSyncOkRequest orderSyncOkRequest)
@@ -79,8 +77,7 @@ public class ABCTransfer : IABCTransfer
         BaseResult result = await ABCTools.RequestSend<OrderSyncOkRequest, ABCTransfer>(
             MethodBase.GetCurrentMethod(), orderSyncOkRequest, options, httpClientFactory, logger,
             "ebus/trustpay/ReceiveMerchantTrxReqServlet");
-        // Same null result key as OutPay, unlike the "TrxResponse" key used by most methods.
-        return result.GetResult<OrderSyncOkResult>(null);
+        return result.GetResult<OrderSyncOkResult>("TrxResponse");
     }
 
     public async Task<OrderSyncResult> SubsidyOrderTransfer(OrderSync orderSyncRequest)

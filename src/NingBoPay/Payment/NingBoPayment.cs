@@ -1,6 +1,5 @@
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
-using QuasaRio.Payment.NingBoPay.Models.PaymentOrder;
 
 namespace QuasaRio.Payment.NingBoPay.Payment
 {

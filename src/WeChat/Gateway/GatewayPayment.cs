@@ -73,7 +73,22 @@ namespace QuasaRio.Payment.WeChat.Gateway
 
         public QuasaRio.Payment.Gateway.Models.Payment.PaymentNotice ParsePaymentNotice(JToken config, string content)
         {
-            return null;
+            var cConfig = JToken.Parse(config.SelectToken("MerchantPaymentType.Configure").Value<string>());
+            var client = new WechatTenpayClient(new WechatTenpayClientOptions()
+            {
+                MerchantId = cConfig.Value<string>("MerchantNo"),
+                MerchantV3Secret = cConfig.Value<string>("MerchantKey"),
+            });
+            var transaction = client.DecryptEventResource<TransactionResource>(client.DeserializeEvent(content));
+            return new QuasaRio.Payment.Gateway.Models.Payment.PaymentNotice
+            {
+                ChannelOrderNumber = transaction.TransactionId,
+                MerchantOrderNumber = config.SelectToken("Order.MerchantOrderNumber").Value<string>(),
+                OrderAmount = transaction.Amount.Total,
+                OrderStatus = 2,
+                PaymentTime = transaction.SuccessTime?.LocalDateTime,
+                PlatformOrderNumber = transaction.OutTradeNumber,
+            };
         }
     }
 }

@@ -1,4 +1,3 @@
-using QuasaRio.Payment.ABCPay.Internal;
 using QuasaRio.Payment.ABCPay.Models.BaseModels;
 
 namespace QuasaRio.Payment.ABCPay.Models.Merchant

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using QuasaRio.Payment.ABCPay.Internal;
 using QuasaRio.Payment.ABCPay.Models.BaseModels;
 
 namespace QuasaRio.Payment.ABCPay.Models.Merchant

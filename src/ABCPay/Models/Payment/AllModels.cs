@@ -58,6 +58,14 @@ namespace QuasaRio.Payment.ABCPay.Models.Payment
 		public List<SplitAccInfoItemsItem> SplitAccInfoItems { get; set; }
 	}
 	
+	/// <summary>
+	/// 订单商品明细
+	/// </summary>
+	public class OrderItemsItem
+	{
+		public string ProductName { get; set; }
+	}
+	
 	public class PlaceOrderResult : BaseResultContent
 	{
 		public string OrderNo { get; set; }

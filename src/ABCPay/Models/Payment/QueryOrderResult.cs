@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using QuasaRio.Payment.ABCPay.Internal;
 using QuasaRio.Payment.ABCPay.Models.BaseModels;
 
 namespace QuasaRio.Payment.ABCPay.Models.Payment
