@@ -20,14 +20,14 @@ public static partial class StandIn
     public static void Main(string[] args) => Build(args).Run();
 
     /// <summary>
-    /// Builds the stand-in; --KeysDir names the key folder (default: stubs/keys found above the
-    /// program).
+    /// Builds the stand-in; --KeysDir names the key folder (default stubs/keys; a relative path is
+    /// looked for above the program).
     /// </summary>
     public static WebApplication Build(string[] args)
     {
         var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory });
         builder.Services.AddHttpClient();
-        builder.Services.AddSingleton(new Store(new Keys(builder.Configuration["KeysDir"] ?? FindUp("stubs/keys"))));
+        builder.Services.AddSingleton(new Store(new Keys(FindUp(builder.Configuration["KeysDir"] ?? "stubs/keys"))));
         var app = builder.Build();
         Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
 
