@@ -30,13 +30,12 @@ namespace QuasaRio.Payment.ICBCPay
         }
 
         /// <summary>
-        /// Resolves options per request. The notice checks run only after the rest of the pipeline,
-        /// so downstream components see the request first.
+        /// Resolves options per request. A notice is answered here; every other request goes on to
+        /// the rest of the pipeline.
         /// </summary>
         public async Task Invoke(HttpContext context)
         {
             options = ((IOptions<ICBCOptions>)context.RequestServices.GetService(typeof(IOptions<ICBCOptions>))).Value;
-            await _next(context);
             //'ICBC支付通知'验证
             if (options.PaymentNoticePath.Value != null)
             {
@@ -81,8 +80,10 @@ namespace QuasaRio.Payment.ICBCPay
                     var restrResult = notice.HandleResult(isSucceed, options.PrivateKey);
                     context.Response.StatusCode = 200;
                     await context.Response.WriteAsync(restrResult);
+                    return;
                 }
             }
+            await _next(context);
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the ICBC api/jft/api paths: form posts signed SHA256withRSA over the path and the
 // sorted non-empty fields; replies {"response_biz_content":{...},"sign":...} signed SHA1withRSA over
-// the compact content. Notices are JSON {signData, notifyData (Base64 JSON), signType}.
+// the compact content, which echoes msg_id. Notices are JSON {signData, notifyData (Base64 JSON),
+// signType}.
 using System.Security.Cryptography;
 using System.Text;
 using Newtonsoft.Json;
@@ -21,6 +22,10 @@ public static partial class StandIn
             using var merchantKey = s.Keys.Public("icbc_merchant.pub");
             if (!merchantKey.VerifyData(Encoding.UTF8.GetBytes(signString), Convert.FromBase64String(form["sign"].ToString()), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1))
                 throw new BankError("签名验证失败");
+            // The timestamp is Beijing time; one more than 10 minutes off the bank clock has expired.
+            if (!DateTime.TryParseExact(form["timestamp"].ToString(), "yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var timestamp)
+                || Math.Abs((timestamp - DateTime.UtcNow.AddHours(8)).TotalMinutes) > 10)
+                throw new BankError("时间戳无效或已过期");
             var biz = JObject.Parse(form["biz_content"].ToString());
             lock (s) content = IcbcDispatch(s, api, biz, $"{ctx.Request.Scheme}://{ctx.Request.Host}");
             content["return_code"] = "0";
@@ -30,6 +35,7 @@ public static partial class StandIn
         {
             content = new JObject { ["return_code"] = "1", ["return_msg"] = e.Message };
         }
+        content["msg_id"] = form["msg_id"].ToString();
         string text = Normalize(content);
         using var bankKey = s.Keys.Private("icbc_bank.key");
         string sign = Convert.ToBase64String(bankKey.SignData(Encoding.UTF8.GetBytes(text), HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1));

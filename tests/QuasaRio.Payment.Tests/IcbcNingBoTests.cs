@@ -3,6 +3,7 @@ using System.Text;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
 using QuasaRio.Payment.ICBCPay;
+using QuasaRio.Payment.ICBCPay.Models.BaseModels;
 using QuasaRio.Payment.ICBCPay.Payment;
 using QuasaRio.Payment.NingBoPay.Models.Business;
 using Xunit;
@@ -39,7 +40,9 @@ public class IcbcNingBoTests(Hosts hosts)
     public async Task J13_PaymentAndRefund()
     {
         string orderNo = await PlaceIcbcOrder();
-        Assert.Equal("0", (await hosts.Call("IICBCPayment/QueryOrder", new { OutOrderID = orderNo }))["orderStatus"]);
+        var unpaid = await hosts.Call("IICBCPayment/QueryOrder", new { OutOrderID = orderNo });
+        Assert.Equal("0", unpaid["orderStatus"]);
+        Assert.Matches("^[0-9a-f]{32}$", unpaid.Value<string>("msg_id"));
         await hosts.Pay(orderNo);
         Assert.Equal("1", (await hosts.Call("IICBCPayment/QueryOrder", new { OutOrderID = orderNo }))["orderStatus"]);
 
@@ -151,6 +154,21 @@ public class IcbcNingBoRuleTests
 
         Assert.Equal(new[] { "msg_id", "app_id", "ca", "sign" }, fields.Select(f => f.Key));
         Assert.True(ICBCTools.VerifySign("/api/jft/api/x/V1?app_id=1&msg_id=m", fields.Last().Value, publicKey, HashAlgorithmName.SHA256));
+    }
+
+    [Fact]
+    public void IcbcReply_IsVerifiedOverItsRawContentText()
+    {
+        using var rsa = RSA.Create(2048);
+        string publicKey = Convert.ToBase64String(rsa.ExportSubjectPublicKeyInfo());
+        string content = "{\"return_code\":\"0\",\"return_msg\":\"\\u6210\\u529f\",\"msg_id\":\"3f2a9c\",\"payAmount\":10.00}";
+        string sign = Convert.ToBase64String(rsa.SignData(Encoding.UTF8.GetBytes(content), HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1));
+
+        var result = new BaseResult<BaseResultContent>($"{{\"response_biz_content\":{content},\"sign\":\"{sign}\"}}");
+
+        Assert.True(result.VerifySign(publicKey));
+        Assert.Equal("成功", result.Content.ReturnMsg);
+        Assert.False(new BaseResult<BaseResultContent>($"{{\"response_biz_content\":{content.Replace("10.00", "10.01")},\"sign\":\"{sign}\"}}").VerifySign(publicKey));
     }
 
     [Theory]

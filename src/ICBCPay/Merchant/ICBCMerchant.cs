@@ -70,7 +70,7 @@ namespace QuasaRio.Payment.ICBCPay.Merchant
                 MsgID = Guid.NewGuid().ToString("N"), // 请求消息唯一 ID，可长度 32 位
                 Content = registerMerchant,
                 SignType = "RSA2",
-                Timestamp = DateTimeOffset.Now.LocalDateTime.ToString("yyyy-MM-dd HH:mm:ss") // 请求时间戳，时间格式用 yyyy-MM-dd HH:mm:ss；北京时区。如 2019-01-01 12:00:00
+                Timestamp = DateTimeOffset.UtcNow.ToOffset(TimeSpan.FromHours(8)).ToString("yyyy-MM-dd HH:mm:ss") // 请求时间戳，时间格式用 yyyy-MM-dd HH:mm:ss；北京时区。如 2019-01-01 12:00:00
             };
             // The content carries its own AppID as well as the envelope's, and both are set from
             // the same options value so they cannot differ.
@@ -145,7 +145,7 @@ namespace QuasaRio.Payment.ICBCPay.Merchant
                 MsgID = Guid.NewGuid().ToString("N"), // 请求消息唯一 ID，可长度 32 位
                 Content = modifyMerchantRequest,
                 SignType = "RSA2",
-                Timestamp = DateTimeOffset.Now.LocalDateTime.ToString("yyyy-MM-dd HH:mm:ss") // 请求时间戳，时间格式用 yyyy-MM-dd HH:mm:ss；北京时区。如 2019-01-01 12:00:00
+                Timestamp = DateTimeOffset.UtcNow.ToOffset(TimeSpan.FromHours(8)).ToString("yyyy-MM-dd HH:mm:ss") // 请求时间戳，时间格式用 yyyy-MM-dd HH:mm:ss；北京时区。如 2019-01-01 12:00:00
             };
             baseParameter.Content.AppID = baseParameter.AppID;
             // The same fallback as in registration applies, so an empty upper vendor ID is not
@@ -192,7 +192,7 @@ namespace QuasaRio.Payment.ICBCPay.Merchant
                 MsgID = Guid.NewGuid().ToString("N"), // 请求消息唯一 ID，可长度 32 位
                 Content = queryMerchantRequest,
                 SignType = "RSA2",
-                Timestamp = DateTimeOffset.Now.LocalDateTime.ToString("yyyy-MM-dd HH:mm:ss") // 请求时间戳，时间格式用 yyyy-MM-dd HH:mm:ss；北京时区。如 2019-01-01 12:00:00
+                Timestamp = DateTimeOffset.UtcNow.ToOffset(TimeSpan.FromHours(8)).ToString("yyyy-MM-dd HH:mm:ss") // 请求时间戳，时间格式用 yyyy-MM-dd HH:mm:ss；北京时区。如 2019-01-01 12:00:00
             };
             // A query carries no images and no upper vendor ID, so only the AppID is copied into
             // the content.
@@ -239,7 +239,7 @@ namespace QuasaRio.Payment.ICBCPay.Merchant
                     PicStream = Convert.ToBase64String(img)
                 },
                 SignType = "RSA2",
-                Timestamp = DateTimeOffset.Now.LocalDateTime.ToString("yyyy-MM-dd HH:mm:ss") // 请求时间戳，时间格式用 yyyy-MM-dd HH:mm:ss；北京时区。如 2019-01-01 12:00:00
+                Timestamp = DateTimeOffset.UtcNow.ToOffset(TimeSpan.FromHours(8)).ToString("yyyy-MM-dd HH:mm:ss") // 请求时间戳，时间格式用 yyyy-MM-dd HH:mm:ss；北京时区。如 2019-01-01 12:00:00
             };
 
             var apiUrl = options.BaseUrl + "api/jft/api/vendor/pic/upload/V1";

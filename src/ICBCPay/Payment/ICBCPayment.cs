@@ -29,7 +29,7 @@ namespace QuasaRio.Payment.ICBCPay.Payment
         /// <returns></returns>
         public async Task<PlaceOrderResult> PlaceOrder(PlaceOrderRequest placeOrderRequest)
         {
-            // Local time in "yyyy-MM-dd HH:mm:ss", e.g. "2024-01-05 09:30:00" style, goes into the
+            // Beijing time in "yyyy-MM-dd HH:mm:ss", e.g. "2024-01-05 09:30:00" style, goes into the
             // signed fields.
             var baseParameter = new BaseRequest<PlaceOrderRequest>()
             {
@@ -37,7 +37,7 @@ namespace QuasaRio.Payment.ICBCPay.Payment
                 MsgID = Guid.NewGuid().ToString("N"),
                 Content = placeOrderRequest,
                 SignType = "RSA2",
-                Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
+                Timestamp = DateTimeOffset.UtcNow.ToOffset(TimeSpan.FromHours(8)).ToString("yyyy-MM-dd HH:mm:ss")
             };
             // Copies the envelope AppID into the order content so both values match in the signed
             // form.
@@ -86,7 +86,7 @@ namespace QuasaRio.Payment.ICBCPay.Payment
                 MsgID = Guid.NewGuid().ToString("N"),
                 Content = queryOrderRequest,
                 SignType = "RSA2",
-                Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
+                Timestamp = DateTimeOffset.UtcNow.ToOffset(TimeSpan.FromHours(8)).ToString("yyyy-MM-dd HH:mm:ss")
             };
             // Order queries send no sub-order list, so nothing is defaulted before signing.
             baseParameter.Content.AppID = baseParameter.AppID;

@@ -29,7 +29,7 @@ namespace QuasaRio.Payment.ICBCPay.Refund
         /// <returns></returns>
         public async Task<ApplyRefundResult> ApplyRefund(ApplyRefundRequest applyRefundRequest)
         {
-            // The timestamp uses local server time; MsgID is a 32-character hex GUID without
+            // The timestamp uses Beijing time; MsgID is a 32-character hex GUID without
             // dashes.
             var baseParameter = new BaseRequest<ApplyRefundRequest>()
             {
@@ -37,7 +37,7 @@ namespace QuasaRio.Payment.ICBCPay.Refund
                 MsgID = Guid.NewGuid().ToString("N"),
                 Content = applyRefundRequest,
                 SignType = "RSA2",
-                Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
+                Timestamp = DateTimeOffset.UtcNow.ToOffset(TimeSpan.FromHours(8)).ToString("yyyy-MM-dd HH:mm:ss")
             };
             // The content carries the same AppID as the envelope; its setter is internal, so
             // callers cannot set a different one.
@@ -89,7 +89,7 @@ namespace QuasaRio.Payment.ICBCPay.Refund
                 MsgID = Guid.NewGuid().ToString("N"),
                 Content = queryRefundRequest,
                 SignType = "RSA2",
-                Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
+                Timestamp = DateTimeOffset.UtcNow.ToOffset(TimeSpan.FromHours(8)).ToString("yyyy-MM-dd HH:mm:ss")
             };
             // No list is defaulted here because QueryRefundRequest has no sub-list.
             baseParameter.Content.AppID = baseParameter.AppID;

@@ -77,8 +77,8 @@ namespace QuasaRio.Payment.ICBCPay.Models.BaseModels
                 message = "error";
             }
 
-            // The timestamp uses local time to the millisecond in the form yyyyMMddHHmmssfff.
-            String timestamp = DateTimeOffset.Now.LocalDateTime.ToString("yyyyMMddHHmmssfff");
+            // The timestamp uses Beijing time to the millisecond in the form yyyyMMddHHmmssfff.
+            String timestamp = DateTimeOffset.UtcNow.ToOffset(TimeSpan.FromHours(8)).ToString("yyyyMMddHHmmssfff");
 
             var biz_data = new
             {

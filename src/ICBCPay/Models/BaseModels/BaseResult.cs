@@ -23,9 +23,10 @@ public class BaseResult<T>
 
         Sign = json_parse.Value<string>("sign");
 
-        // The signature is checked against this compact re-serialization, not the raw response
-        // text. It throws if response_biz_content is absent.
-        verifySignValue = json_parse.Value<JToken>("response_biz_content").ToString(Formatting.None);
+        // The signature is checked against the raw response_biz_content text, from its opening
+        // brace to the last closing brace before "sign". It throws if either is absent.
+        int start = json.IndexOf('{', json.IndexOf("\"response_biz_content\""));
+        verifySignValue = json[start..(json.LastIndexOf('}', json.LastIndexOf("\"sign\"")) + 1)];
 
         // Content is filled in even when the signature is wrong, so call VerifySign before relying
         // on it.

@@ -23,7 +23,7 @@ public class BaseResultContent
     /// 全局唯一，且每次请求均不能相同。
     /// </summary>
     [JsonProperty("msg_id")]
-    public Int64 MsgID { get; set; }
+    public string MsgID { get; set; }
 
 
     /// <summary>
