@@ -20,12 +20,12 @@ namespace QuasaRio.Payment.NingBoPay
         internal static string AesDecrypt(string content, string key)
         {
             byte[] toEncryptArray = Convert.FromBase64String(content);
-            var rm = Aes.Create();
+            using var rm = Aes.Create();
             rm.Key = Encoding.UTF8.GetBytes(key);
             rm.Mode = CipherMode.CBC;
             rm.IV = new byte[16];
             rm.Padding = PaddingMode.PKCS7;
-            ICryptoTransform cTransform = rm.CreateDecryptor();
+            using ICryptoTransform cTransform = rm.CreateDecryptor();
             byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
             return Encoding.UTF8.GetString(resultArray);
         }
@@ -43,12 +43,12 @@ namespace QuasaRio.Payment.NingBoPay
         }
         internal static string AesEncrypt(byte[] val, string key)
         {
-            var rm = Aes.Create();
+            using var rm = Aes.Create();
             rm.Key = Encoding.UTF8.GetBytes(key);
             rm.Mode = CipherMode.CBC;
             rm.IV = new byte[16];
             rm.Padding = PaddingMode.PKCS7;
-            ICryptoTransform cTransform = rm.CreateEncryptor();
+            using ICryptoTransform cTransform = rm.CreateEncryptor();
             byte[] resultArray = cTransform.TransformFinalBlock(val, 0, val.Length);
             return Convert.ToBase64String(resultArray);
         }
@@ -66,7 +66,7 @@ namespace QuasaRio.Payment.NingBoPay
             using (RSA rsa = RSA.Create())
             {
                 rsa.FromXmlString(RSAHelper.RSAPrivateKeyToDotNet(privateKey));
-                return Convert.ToBase64String(rsa.SignData(dataHashBytes, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1));
+                return Convert.ToBase64String(rsa.SignHash(dataHashBytes, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1));
             }
         }
 

@@ -39,8 +39,10 @@ public static partial class StandIn
         var head = (JObject)request["Head"];
         using var merchantKey = s.Keys.Public("ningbo_merchant.pub");
         string signed = head.Value<string>("APP_Key") + head.Value<string>("Rndm_Num") + head.Value<string>("MAC_Adr") + head.Value<string>("IP_Adr");
-        if (!merchantKey.VerifyData(SHA256.HashData(Encoding.UTF8.GetBytes(signed)), Convert.FromBase64String(head.Value<string>("Sgn") ?? ""), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1))
+        if (!merchantKey.VerifyData(Encoding.UTF8.GetBytes(signed), Convert.FromBase64String(head.Value<string>("Sgn") ?? ""), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1))
             throw new BankError("请求头签名校验失败");
+        if (!DateTime.TryParseExact(head.Value<string>("Rqs_Dt") + head.Value<string>("Rqs_Tm"), "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out _))
+            throw new BankError("请求日期时间格式错误");
         return request;
     }
 

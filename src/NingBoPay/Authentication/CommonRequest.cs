@@ -30,8 +30,8 @@ namespace QuasaRio.Payment.NingBoPay.Authentication
 
         /// <summary>
         /// Returns the cached token, or fetches a new one when the cache is empty or unreadable.
-        /// The cache lifetime follows SurplusTime in seconds; zero gives an entry that expires
-        /// immediately.
+        /// The cache lifetime follows SurplusTime in seconds; a token with no time left is not
+        /// cached.
         /// </summary>
         private async Task<DeveloperToken> GetToken()
         {
@@ -63,10 +63,11 @@ namespace QuasaRio.Payment.NingBoPay.Authentication
                     // use them directly.
                     token.SyncKey = Encoding.UTF8.GetString(Convert.FromBase64String(token.SyncKey));
                     token.CntrKey = Encoding.UTF8.GetString(Convert.FromBase64String(token.CntrKey));
-                    distributedCache.SetString(key, JsonConvert.SerializeObject(token), new DistributedCacheEntryOptions()
-                    {
-                        AbsoluteExpirationRelativeToNow = new TimeSpan(0, 0, token?.SurplusTime ?? 0),
-                    });
+                    if (token.SurplusTime > 0)
+                        distributedCache.SetString(key, JsonConvert.SerializeObject(token), new DistributedCacheEntryOptions()
+                        {
+                            AbsoluteExpirationRelativeToNow = new TimeSpan(0, 0, token.SurplusTime),
+                        });
                 }
             }
             return token ?? new DeveloperToken();

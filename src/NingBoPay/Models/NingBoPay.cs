@@ -120,11 +120,9 @@ namespace QuasaRio.Payment.NingBoPay.Models
             // A 32-character hex nonce with no dashes, regenerated per header, so two headers
             // never share a signature input.
             this.Rndm_Num = Guid.NewGuid().ToString("N");
-            // The date and time strings depend on the current culture's short date and long time
-            // patterns. Only '-' and ':' separators are stripped, so a culture using '/' or other
-            // separators leaves them in place.
-            this.Rqs_Dt = DateTime.Now.ToShortDateString().Replace("-","");
-            this.Rqs_Tm = DateTime.Now.ToLongTimeString().Replace(":", "");
+            // Date yyyyMMdd and time HHmmss, whatever the current culture.
+            this.Rqs_Dt = DateTime.Now.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
+            this.Rqs_Tm = DateTime.Now.ToString("HHmmss", System.Globalization.CultureInfo.InvariantCulture);
             this.APP_Token = appToken;
             // Signing runs last, after every signed field has been assigned. Moving it earlier
             // would sign empty strings.
