@@ -28,22 +28,23 @@ namespace QuasaRio.Payment.Gateway
                 var rgbKey = Encoding.UTF8.GetBytes(keyIV);
                 var byteEncryptString = Encoding.UTF8.GetBytes(EncryptString);
                 //声明一个使用DES算法的加密服务提供者对象
-                var desProvider = new DESCryptoServiceProvider();
+                using var desProvider = new DESCryptoServiceProvider();
                 desProvider.Mode = CipherMode.CBC;
                 desProvider.Padding = PaddingMode.PKCS7;
                 //声明缓存
                 var stream = new MemoryStream();
                 //声明加密流
-                var cryStream = new CryptoStream(stream, desProvider.CreateEncryptor(iv, rgbKey), CryptoStreamMode.Write);
+                using var transform = desProvider.CreateEncryptor(iv, rgbKey);
+                using var cryStream = new CryptoStream(stream, transform, CryptoStreamMode.Write);
                 //写入加密流
                 cryStream.Write(byteEncryptString, 0, byteEncryptString.Length);
                 cryStream.FlushFinalBlock();
 
                 return HttpUtility.UrlEncode(Convert.ToBase64String(stream.ToArray()), Encoding.UTF8);
             }
-            catch
+            catch (Exception e)
             {
-                return EncryptString;
+                throw new CryptographicException("加密失败", e);
             }
         }
 
@@ -68,22 +69,23 @@ namespace QuasaRio.Payment.Gateway
                 var rgbKey = Encoding.UTF8.GetBytes(keyIV);
                 byte[] byteEncryptString = Convert.FromBase64String(DecryptString);
                 //声明一个解密服务提供者对象
-                var desProvider = new DESCryptoServiceProvider();
+                using var desProvider = new DESCryptoServiceProvider();
                 desProvider.Mode = CipherMode.CBC;
                 desProvider.Padding = PaddingMode.PKCS7;
                 //声明缓存
                 var stream = new MemoryStream();
                 //声明解密流
-                var cryStream = new CryptoStream(stream, desProvider.CreateDecryptor(iv, rgbKey), CryptoStreamMode.Write);
+                using var transform = desProvider.CreateDecryptor(iv, rgbKey);
+                using var cryStream = new CryptoStream(stream, transform, CryptoStreamMode.Write);
                 //写入解密流
                 cryStream.Write(byteEncryptString, 0, byteEncryptString.Length);
                 cryStream.FlushFinalBlock();
 
                 return Encoding.UTF8.GetString(stream.ToArray());
             }
-            catch
+            catch (Exception e)
             {
-                return DecryptString;
+                throw new CryptographicException("解密失败", e);
             }
         }
 

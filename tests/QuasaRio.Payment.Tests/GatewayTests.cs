@@ -244,4 +244,13 @@ public class PublicParameterTests
         Assert.False(new PublicParameter { MerchantNo = "M1", Data = p.Data, Sign = p.Sign.ToLowerInvariant() }.VerifySign(Key));
         Assert.False(p.VerifySign(Key.Replace('0', '1')));
     }
+
+    [Fact]
+    public void ShortOrWrongKey_Throws()
+    {
+        Assert.Throws<CryptographicException>(() => PublicParameter.CreateResult("M1", Key[..16], new QueryOrder { PlatformOrderNumber = "P1" }));
+        var p = PublicParameter.CreateResult("M1", Key, new QueryOrder { PlatformOrderNumber = "P1" });
+
+        Assert.Throws<CryptographicException>(() => p.GetBusinessData<QueryOrder>(Key.Replace('v', 'x')));
+    }
 }
