@@ -26,7 +26,6 @@ namespace QuasaRio.Payment.ABCPay
         {
             //服务获取注入关系
             options = ((IOptions<ABCPayOptions>)context.RequestServices.GetService(typeof(IOptions<ABCPayOptions>))).Value;
-            await _next(context);
             if (options.PaymentNoticePath.Value != null)
             {
                 if (context.Request.Path.Value.ToLower() == options.PaymentNoticePath.Value.ToLower())
@@ -74,8 +73,11 @@ namespace QuasaRio.Payment.ABCPay
                     var handleResult = baseNotice.HandleResult(result);
                     context.Response.StatusCode = handleResult.Item1;
                     await context.Response.WriteAsync(handleResult.Item2);
+                    return;
                 }
             }
+            //非通知请求交给后续中间件处理
+            await _next(context);
         }
     }
 }

@@ -63,6 +63,7 @@ namespace QuasaRio.Payment.ABCPay
                 else
                 {
                     logger.LogError($"{mname}:返回参数校验[{requestKey}]:false");
+                    throw new InvalidOperationException($"{mname}:返回参数校验失败[{requestKey}]");
                 }
                 return baseResult;
             }

@@ -1,6 +1,6 @@
 using System.Text;
+using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
-using Microsoft.Extensions.Logging;
 using Newtonsoft.Json.Linq;
 using QuasaRio.Payment.ABCPay.Models.Merchant;
 using QuasaRio.Payment.ABCPay.Models.Payment;
@@ -142,16 +142,32 @@ public class AbcTests(Hosts hosts)
     }
 
     [Fact]
-    public async Task ReplyWithABadSignature_IsLoggedAndStillMapped()
+    public async Task ReplyWithABadSignature_Throws()
     {
         await using var example = hosts.ExampleVariant("--KeysDir", Hosts.KeysWith("abc_bank.cer", "abc_merchant.cer"));
-        var log = new LogLines();
-        example.Services.GetRequiredService<ILoggerFactory>().AddProvider(log);
 
-        var result = await example.Services.GetRequiredService<IABCPayment>().QueryOrder(new QueryOrderRequest { OrderNo = "UNKNOWN" });
+        var error = await Assert.ThrowsAsync<InvalidOperationException>(() => example.Services.GetRequiredService<IABCPayment>().QueryOrder(new QueryOrderRequest { OrderNo = "UNKNOWN" }));
 
-        Assert.Equal("订单不存在", result.ErrorMessage);
-        Assert.Contains(log.Lines, l => l.StartsWith("Error:") && l.EndsWith(":false"));
+        Assert.Matches(@"返回参数校验失败\[[0-9A-F]{32}\]$", error.Message);
+    }
+
+    [Fact]
+    public async Task J12_J15_NoticesAreAnsweredBeforeTheHostsOwnEndpoints()
+    {
+        string url = Hosts.FreeUrl(), abcOrder = Id("F"), icbcOrder = Id("F");
+        await using var example = hosts.ExampleVariant("--urls", url);
+        example.MapFallback(() => "host page");
+        await example.StartAsync();
+        var order = JObject.FromObject(Order(abcOrder, "1.00"));
+        order["ResultNotifyURL"] = url + "/ABC/PaymentNotice";
+        await hosts.Call("IABCPayment/PlaceOrder", order);
+        await hosts.Call("IICBCPayment/PlaceOrder", new { OutVendorID = "V001", OutUserID = "U1", NotifyUrl = url + "/ICBC/PaymentNotice", OutOrderID = icbcOrder, PayAmount = 100, PayType = 1 });
+
+        var abc = await hosts.Pay(abcOrder);
+        var icbc = await hosts.Pay(icbcOrder);
+
+        Assert.Equal("success", abc["reply"].Value<string>("body"));
+        Assert.True(icbc["reply"].Value<bool>("replySigned"));
     }
 }
 

@@ -5,7 +5,6 @@ using BankStandIn;
 using BankStandInApp = BankStandIn.StandIn;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
-using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using QuasaRio.Payment.Example;
@@ -109,22 +108,4 @@ public class Hosts : IAsyncLifetime
 [CollectionDefinition("hosts")]
 public class HostsCollection : ICollectionFixture<Hosts>
 {
-}
-
-/// <summary>
-/// Keeps the log lines written after it was added.
-/// </summary>
-public class LogLines : ILoggerProvider, ILogger
-{
-    public List<string> Lines { get; } = new();
-    public ILogger CreateLogger(string categoryName) => this;
-    public IDisposable BeginScope<TState>(TState state) => null;
-    public bool IsEnabled(LogLevel logLevel) => true;
-    public void Log<TState>(LogLevel logLevel, EventId eventId, TState state, Exception exception, Func<TState, Exception, string> formatter)
-    {
-        lock (Lines) Lines.Add($"{logLevel}:{formatter(state, exception)}");
-    }
-    public void Dispose()
-    {
-    }
 }

@@ -167,7 +167,7 @@ namespace QuasaRio.Payment.ABCPay.Gateway
                 CurrencyCode = "156",
                 CommodityType = "0202",
                 BuyIP = context.Connection.RemoteIpAddress.ToString(),
-                TerminalNo = "D1960113090121000001",
+                TerminalNo = op.TerminalNo ?? "D1960113090121000001",
 
                 OrderDesc = placeOrder.OrderRemark ?? "",
                 OrderItems = new System.Collections.Generic.List<OrderItemsItem>
