@@ -158,8 +158,8 @@ namespace QuasaRio.Payment.Gateway
                     if (queryOrderResult.OrderAmount > 0)
                     {
                         // An order already marked paid returns its stored state without asking the
-                        // channel again; the enum's hash code is its underlying integer value.
-                        if (queryOrderResult.OrderStatus != OrderStatus.已支付.GetHashCode())
+                        // channel again.
+                        if (queryOrderResult.OrderStatus != (int)OrderStatus.已支付)
                         {
                             queryOrderResult = await (Task<QueryOrderResult>)DynamicExecute(context.RequestServices, channelConfig, DynamicExecuteMethod.查询订单, context, options, merchantConfigure.GetOrder(), queryOrder, channelConfig);
                         }

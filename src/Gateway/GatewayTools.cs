@@ -22,10 +22,8 @@ namespace QuasaRio.Payment.Gateway
         {
             try
             {
-                var keyIV = Key.Substring(0, 24);
-                var keyIV_IV = Key.Substring(24, 8);
-                var iv = Encoding.UTF8.GetBytes(keyIV_IV);
-                var rgbKey = Encoding.UTF8.GetBytes(keyIV);
+                var rgbKey = Encoding.UTF8.GetBytes(Key.Substring(24, 8));
+                var rgbIV = Encoding.UTF8.GetBytes(Key.Substring(0, 24));
                 var byteEncryptString = Encoding.UTF8.GetBytes(EncryptString);
                 //声明一个使用DES算法的加密服务提供者对象
                 using var desProvider = new DESCryptoServiceProvider();
@@ -34,7 +32,7 @@ namespace QuasaRio.Payment.Gateway
                 //声明缓存
                 var stream = new MemoryStream();
                 //声明加密流
-                using var transform = desProvider.CreateEncryptor(iv, rgbKey);
+                using var transform = desProvider.CreateEncryptor(rgbKey, rgbIV);
                 using var cryStream = new CryptoStream(stream, transform, CryptoStreamMode.Write);
                 //写入加密流
                 cryStream.Write(byteEncryptString, 0, byteEncryptString.Length);
@@ -63,10 +61,8 @@ namespace QuasaRio.Payment.Gateway
             {
                 DecryptString = HttpUtility.UrlDecode(DecryptString, Encoding.UTF8);
 
-                var keyIV = Key.Substring(0, 24);
-                var keyIV_IV = Key.Substring(24, 8);
-                var iv = Encoding.UTF8.GetBytes(keyIV_IV);
-                var rgbKey = Encoding.UTF8.GetBytes(keyIV);
+                var rgbKey = Encoding.UTF8.GetBytes(Key.Substring(24, 8));
+                var rgbIV = Encoding.UTF8.GetBytes(Key.Substring(0, 24));
                 byte[] byteEncryptString = Convert.FromBase64String(DecryptString);
                 //声明一个解密服务提供者对象
                 using var desProvider = new DESCryptoServiceProvider();
@@ -75,7 +71,7 @@ namespace QuasaRio.Payment.Gateway
                 //声明缓存
                 var stream = new MemoryStream();
                 //声明解密流
-                using var transform = desProvider.CreateDecryptor(iv, rgbKey);
+                using var transform = desProvider.CreateDecryptor(rgbKey, rgbIV);
                 using var cryStream = new CryptoStream(stream, transform, CryptoStreamMode.Write);
                 //写入解密流
                 cryStream.Write(byteEncryptString, 0, byteEncryptString.Length);

@@ -12,6 +12,7 @@ using QuasaRio.Payment.ABCPay.Models.Payment;
 using QuasaRio.Payment.ABCPay.Models.Refund;
 using QuasaRio.Payment.Gateway;
 using QuasaRio.Payment.Gateway.Models.Payment;
+using QuasaRio.Payment.QuasaRioPay;
 using PlaceOrderResult = QuasaRio.Payment.Gateway.Models.Payment.PlaceOrderResult;
 using QueryOrderResult = QuasaRio.Payment.Gateway.Models.Payment.QueryOrderResult;
 using QueryOrder = QuasaRio.Payment.Gateway.Models.Payment.QueryOrder;
@@ -71,7 +72,7 @@ namespace QuasaRio.Payment.ABCPay.Gateway
                 ChannelOrderNumber = tradeNotice.ThirdOrderNo,
                 MerchantOrderNumber = config.SelectToken("Order.MerchantOrderNumber").Value<string>(),
                 OrderAmount = config.SelectToken("Order.OrderAmount").Value<int>(),
-                OrderStatus = 2,
+                OrderStatus = (int)OrderStatus.已支付,
                 PaymentTime = DateTime.Now,
                 PlatformOrderNumber = tradeNotice.OrderNo,
             };
@@ -272,7 +273,7 @@ namespace QuasaRio.Payment.ABCPay.Gateway
                     case "03":
                     case "04":
                     case "05":
-                        res.OrderStatus = 2;
+                        res.OrderStatus = (int)OrderStatus.已支付;
                         break;
                 }
             }

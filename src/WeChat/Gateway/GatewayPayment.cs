@@ -7,6 +7,7 @@ using SKIT.FlurlHttpClient.Wechat.TenpayV3.Settings;
 using System;
 using System.Threading.Tasks;
 using QuasaRio.Payment.Gateway;
+using QuasaRio.Payment.QuasaRioPay;
 
 namespace QuasaRio.Payment.WeChat.Gateway
 {
@@ -85,7 +86,7 @@ namespace QuasaRio.Payment.WeChat.Gateway
                 ChannelOrderNumber = transaction.TransactionId,
                 MerchantOrderNumber = config.SelectToken("Order.MerchantOrderNumber").Value<string>(),
                 OrderAmount = transaction.Amount.Total,
-                OrderStatus = 2,
+                OrderStatus = (int)OrderStatus.已支付,
                 PaymentTime = transaction.SuccessTime?.LocalDateTime,
                 PlatformOrderNumber = transaction.OutTradeNumber,
             };
