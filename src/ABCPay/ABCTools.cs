@@ -71,9 +71,7 @@ namespace QuasaRio.Payment.ABCPay
 
         internal static async Task<BaseResult> RequestSendFile<T, TL>(System.Reflection.MethodBase method, T p, ABCPayOptions options, IHttpClientFactory httpClientFactory, ILogger<TL> logger)
         {
-            
-            var baseResult = await RequestSend(method, p, options, httpClientFactory, logger, "ebussettle/ReceiveMerchantFileTrxReqServlet");
-            return baseResult;
+            return await RequestSend(method, p, options, httpClientFactory, logger, "ebussettle/ReceiveMerchantFileTrxReqServlet");
         }
 
         internal static string Sign(string file, string pwd, string msg)

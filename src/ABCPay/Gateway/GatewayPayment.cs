@@ -138,13 +138,12 @@ namespace QuasaRio.Payment.ABCPay.Gateway
             // Entries for the same merchant ID are merged and their amounts summed. This way a
             // merchant that appears twice, or one that is also the commission account, is sent as
             // a single split line.
-            var temp = splitAccInfoItems.GroupBy(p => p.SplitMerchantID).Select(p => new SplitAccInfoItemsItem { SplitMerchantID = p.Key, SplitAmount = p.Sum(s => decimal.Parse(s.SplitAmount)).ToString("0.00") });
-            splitAccInfoItems = temp.ToList();
+            splitAccInfoItems = splitAccInfoItems.GroupBy(p => p.SplitMerchantID).Select(p => new SplitAccInfoItemsItem { SplitMerchantID = p.Key, SplitAmount = p.Sum(s => decimal.Parse(s.SplitAmount)).ToString("0.00") }).ToList();
 
-            var bd = new PlaceOrderRequest();
-            bd.PaymentType = "A";
-            bd.PaymentLinkType = "2";
-            bd.NotifyType = "1";
+            var placeOrderRequest = new PlaceOrderRequest();
+            placeOrderRequest.PaymentType = "A";
+            placeOrderRequest.PaymentLinkType = "2";
+            placeOrderRequest.NotifyType = "1";
 
             // The callback host falls back to the incoming request, and a configured SiteBaseUrl
             // overrides it.
@@ -155,9 +154,9 @@ namespace QuasaRio.Payment.ABCPay.Gateway
 
             // The platform order number is appended to the notice path so the callback can be
             // matched to its order.
-            bd.ResultNotifyURL = $"{baseURL}{gatewayOptions.PaymentNoticePath}/{order.Value<string>("PlatformOrderNumber")}";
-            bd.IsBreakAccount = "1";
-            bd.Order = new Order
+            placeOrderRequest.ResultNotifyURL = $"{baseURL}{gatewayOptions.PaymentNoticePath}/{order.Value<string>("PlatformOrderNumber")}";
+            placeOrderRequest.IsBreakAccount = "1";
+            placeOrderRequest.Order = new Order
             {
                 PayTypeID = "ImmediatePay",
                 OrderDate = order.Value<DateTime>("PlaceOrderTime").ToString("yyyy-MM-dd"),
@@ -182,10 +181,10 @@ namespace QuasaRio.Payment.ABCPay.Gateway
 
             // The method handle is passed along with the request, and all bank calls use this same
             // servlet path.
-            var placeOrderList = await ABCTools.RequestSend<PlaceOrderRequest, GatewayPayment>(MethodBase.GetCurrentMethod(), bd, op, httpClientFactory, this.logger, "ebus/trustpay/ReceiveMerchantTrxReqServlet");
+            var baseResult = await ABCTools.RequestSend<PlaceOrderRequest, GatewayPayment>(MethodBase.GetCurrentMethod(), placeOrderRequest, op, httpClientFactory, this.logger, "ebus/trustpay/ReceiveMerchantTrxReqServlet");
 
             // The reply is read from the TrxResponse wrapper, as QueryOrder reads it.
-            var placeOrderResult = placeOrderList.GetResult<ABCPay.Models.Payment.PlaceOrderResult>("TrxResponse");
+            var placeOrderResult = baseResult.GetResult<ABCPay.Models.Payment.PlaceOrderResult>("TrxResponse");
 
             var res = new PlaceOrderResult();
             // The code starts as success and is switched to failure only when the bank reply
@@ -231,9 +230,9 @@ namespace QuasaRio.Payment.ABCPay.Gateway
                 QueryDetail = "1"
             };
 
-            var queryOrderListResult = await ABCTools.RequestSend<QueryOrderRequest, GatewayPayment>(MethodBase.GetCurrentMethod(), queryOrderRequest, op, httpClientFactory, this.logger, "ebus/trustpay/ReceiveMerchantTrxReqServlet");
+            var baseResult = await ABCTools.RequestSend<QueryOrderRequest, GatewayPayment>(MethodBase.GetCurrentMethod(), queryOrderRequest, op, httpClientFactory, this.logger, "ebus/trustpay/ReceiveMerchantTrxReqServlet");
 
-            var queryOrderResult = queryOrderListResult.GetResult<ABCPay.Models.Payment.QueryOrderResult>("TrxResponse");
+            var queryOrderResult = baseResult.GetResult<ABCPay.Models.Payment.QueryOrderResult>("TrxResponse");
             // A failed query carries no order record, so its fields are read from an empty one.
             var bankOrder = queryOrderResult.IsSucceed ? queryOrderResult.QueryOrder : new ABCPay.Models.Payment.QueryOrder();
             DateTime? paymentDateTime = null;

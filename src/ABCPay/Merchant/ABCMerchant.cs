@@ -57,12 +57,12 @@ namespace QuasaRio.Payment.ABCPay.Merchant
         /// <summary>
         /// 手机短信验证码重发
         /// </summary>
-        /// <param name="registerMerchant"></param>
+        /// <param name="registerMerchantReSend"></param>
         /// <returns></returns>
         public async Task<RegisterMerchantReSendResult> RegisterMerchantReSend(
-            RegisterMerchantReSendRequest registerMerchant)
+            RegisterMerchantReSendRequest registerMerchantReSend)
         {
-            return (await ABCTools.RequestSend(MethodBase.GetCurrentMethod(), registerMerchant, options, httpClientFactory, logger, MERCHANT_URL))
+            return (await ABCTools.RequestSend(MethodBase.GetCurrentMethod(), registerMerchantReSend, options, httpClientFactory, logger, MERCHANT_URL))
             .GetResult<RegisterMerchantReSendResult>("TrxResponse");
         }
         /// <summary>
@@ -90,21 +90,21 @@ namespace QuasaRio.Payment.ABCPay.Merchant
         /// <summary>
         /// 子商户基本信息查询(未补录商户)
         /// </summary>
-        /// <param name="registerMerchant"></param>
+        /// <param name="queryMerchant"></param>
         /// <returns></returns>
-        public async Task<QueryMerchantResult> QueryMerchant(QueryMerchantRequest registerMerchant)
+        public async Task<QueryMerchantResult> QueryMerchant(QueryMerchantRequest queryMerchant)
         {
-            return (await ABCTools.RequestSend(MethodBase.GetCurrentMethod(), registerMerchant, options, httpClientFactory, logger, MERCHANT_URL))
+            return (await ABCTools.RequestSend(MethodBase.GetCurrentMethod(), queryMerchant, options, httpClientFactory, logger, MERCHANT_URL))
             .GetResult<QueryMerchantResult>("TrxResponse");
         }
         /// <summary>
         ///  子商户入网审核状态查询
         /// </summary>
-        /// <param name="registerMerchant"></param>
+        /// <param name="queryMerchantStatus"></param>
         /// <returns></returns>
-        public async Task<QueryMerchantStatusResult> QueryMerchantStatus(QueryMerchantStatusRequest registerMerchant)
+        public async Task<QueryMerchantStatusResult> QueryMerchantStatus(QueryMerchantStatusRequest queryMerchantStatus)
         {
-            return (await ABCTools.RequestSend(MethodBase.GetCurrentMethod(), registerMerchant, options, httpClientFactory, logger, MERCHANT_URL))
+            return (await ABCTools.RequestSend(MethodBase.GetCurrentMethod(), queryMerchantStatus, options, httpClientFactory, logger, MERCHANT_URL))
             .GetResult<QueryMerchantStatusResult>("TrxResponse");
         }
     }

@@ -20,9 +20,9 @@ namespace QuasaRio.Payment.ABCPay.Merchant
         /// <summary>
         /// 商户注册重新发送短信验证码
         /// </summary>
-        /// <param name="registerMerchant"></param>
+        /// <param name="registerMerchantReSend"></param>
         /// <returns></returns>
-        Task<RegisterMerchantReSendResult> RegisterMerchantReSend(RegisterMerchantReSendRequest registerMerchant);
+        Task<RegisterMerchantReSendResult> RegisterMerchantReSend(RegisterMerchantReSendRequest registerMerchantReSend);
 
         /// <summary>
         /// 商户注册确认接口
@@ -48,15 +48,15 @@ namespace QuasaRio.Payment.ABCPay.Merchant
         /// <summary>
         /// 商户信息变更&商户信息查询
         /// </summary>
-        /// <param name="registerMerchant"></param>
+        /// <param name="queryMerchant"></param>
         /// <returns></returns>
-        Task<QueryMerchantResult> QueryMerchant(QueryMerchantRequest registerMerchant);
+        Task<QueryMerchantResult> QueryMerchant(QueryMerchantRequest queryMerchant);
 
         /// <summary>
         /// 商户信息修改状态查询接口
         /// </summary>
-        /// <param name="registerMerchant"></param>
+        /// <param name="queryMerchantStatus"></param>
         /// <returns></returns>
-        Task<QueryMerchantStatusResult> QueryMerchantStatus(QueryMerchantStatusRequest registerMerchant);
+        Task<QueryMerchantStatusResult> QueryMerchantStatus(QueryMerchantStatusRequest queryMerchantStatus);
     }
 }

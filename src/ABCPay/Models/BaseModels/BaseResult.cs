@@ -56,7 +56,7 @@ namespace QuasaRio.Payment.ABCPay.Models.BaseModels
         public bool VerifySign(string file)
         {
             var s = Convert.FromBase64String(Signature);
-            return ABCTools.VerifySign(file, (verifySignValue), Signature);
+            return ABCTools.VerifySign(file, verifySignValue, Signature);
         }
 
         /// <summary>

@@ -3,7 +3,7 @@ using QuasaRio.Payment.ABCPay.Models.BaseModels;
 namespace QuasaRio.Payment.ABCPay.Models.Merchant
 {
     /// <summary>
-    /// Read from the whole reply Message rather than TrxResponse, unlike the other merchant calls.
+    /// Read from the TrxResponse node, like the other merchant calls.
     /// </summary>
     public class RegisterMerchantUploadFileResult: BaseResultContent
     {

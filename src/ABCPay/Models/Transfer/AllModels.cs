@@ -313,11 +313,11 @@ namespace QuasaRio.Payment.ABCPay.Models.Transfer
 					string[] OrderItem = TrxList.Split("||", StringSplitOptions.RemoveEmptyEntries);
 					foreach (string OrderInfo in OrderItem)
 					{
-						string[] temp = OrderInfo.Split("^");
+						string[] fields = OrderInfo.Split("^");
 						SubMerTransDetailResultList.Add(new SubMerTransDetailItem
 						{
-							SubMerchantNo = temp[0], OrderNo = temp[1], TradeType = temp[2], Status = temp[3],
-							Amount = temp[4], Time = temp[5]
+							SubMerchantNo = fields[0], OrderNo = fields[1], TradeType = fields[2], Status = fields[3],
+							Amount = fields[4], Time = fields[5]
 						});
 					}
 				}
