@@ -45,18 +45,18 @@ namespace QuasaRio.Payment.ICBCPay
                     var handler = (IICBCPaymentNotice)context.RequestServices.GetService(typeof(IICBCPaymentNotice));
                     logger = (ILogger<ICBCNoticeMiddleware>)context.RequestServices.GetService(typeof(ILogger<ICBCNoticeMiddleware>));
                     // Reads the whole body synchronously via .Result.
-                    var result = new StreamReader(context.Request.Body, Encoding.UTF8).ReadToEndAsync().Result ?? "";
-                    logger?.LogInformation($"ICBCPayment收到交易通知:{result}");
+                    var requestData = new StreamReader(context.Request.Body, Encoding.UTF8).ReadToEndAsync().Result ?? "";
+                    logger?.LogInformation($"ICBCPayment收到交易通知:{requestData}");
                     // Buffering is enabled only after the read, then the position is reset.
                     context.Request.EnableBuffering();
                     context.Request.Body.Position = 0;
-                    var notice = new BaseNotice<TradeNotice>(result);
+                    var notice = new BaseNotice<TradeNotice>(requestData);
                     bool isSucceed = await handler.ReceiveTradeNotice(notice.NotifyContent, notice, context);
                     // The reply is signed with the merchant private key. HTTP status 200 is always
                     // sent, and the handler result is carried in the body.
-                    var restrResult = notice.HandleResult(isSucceed, options.PrivateKey);
+                    var handleResult = notice.HandleResult(isSucceed, options.PrivateKey);
                     context.Response.StatusCode = 200;
-                    await context.Response.WriteAsync(restrResult);
+                    await context.Response.WriteAsync(handleResult);
                     // Returns early so a payment notice is never also matched against the refund
                     // path.
                     return;
@@ -70,16 +70,16 @@ namespace QuasaRio.Payment.ICBCPay
                     var handler = (IICBCRefundNotice)context.RequestServices.GetService(typeof(IICBCRefundNotice));
                     logger = (ILogger<ICBCNoticeMiddleware>)context.RequestServices.GetService(typeof(ILogger<ICBCNoticeMiddleware>));
                     // Same body handling as the payment branch.
-                    var result = new StreamReader(context.Request.Body, Encoding.UTF8).ReadToEndAsync().Result ?? "";
-                    logger?.LogInformation($"ICBCRefund收到退款通知:{result}");
+                    var requestData = new StreamReader(context.Request.Body, Encoding.UTF8).ReadToEndAsync().Result ?? "";
+                    logger?.LogInformation($"ICBCRefund收到退款通知:{requestData}");
                     context.Request.EnableBuffering();
                     context.Request.Body.Position = 0;
-                    var notice = new BaseNotice<RefundNotice>(result);
+                    var notice = new BaseNotice<RefundNotice>(requestData);
                     bool isSucceed = await handler.ReceiveRefundNotice(notice.NotifyContent, notice, context);
                     // A refund reply is built and signed the same way as a payment reply.
-                    var restrResult = notice.HandleResult(isSucceed, options.PrivateKey);
+                    var handleResult = notice.HandleResult(isSucceed, options.PrivateKey);
                     context.Response.StatusCode = 200;
-                    await context.Response.WriteAsync(restrResult);
+                    await context.Response.WriteAsync(handleResult);
                     return;
                 }
             }

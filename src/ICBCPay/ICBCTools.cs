@@ -27,17 +27,16 @@ public static class ICBCTools
     {
         // Empty or null values are left out of the signed string and keys are sorted ordinally by
         // OrderBy's default string comparer, so the receiver must rebuild it the same way.
-        var strToSinsign = parameter.Where(p => !string.IsNullOrEmpty(p.Value)).OrderBy(s => s.Key);
+        var signParameters = parameter.Where(p => !string.IsNullOrEmpty(p.Value)).OrderBy(s => s.Key);
         // Signs the URL path, not the host; e.g. ".../api/jft/api/pay/query/order/V1" with appId=1
         // and msgId=x gives "/api/jft/api/pay/query/order/V1?appId=1&msgId=x".
-        var signString = new Uri(apiUrl).LocalPath + "?" + string.Join("&", strToSinsign.Select(p => $"{p.Key}={p.Value}").ToList());
+        var signString = new Uri(apiUrl).LocalPath + "?" + string.Join("&", signParameters.Select(p => $"{p.Key}={p.Value}").ToList());
         using (RSA rsa = RSA.Create())
         {
             // The private key is converted to the .NET XML key format before import.
             rsa.FromXmlString(RSAHelper.RSAPrivateKeyToDotNet(privateKey));
             var result = rsa.SignData(Encoding.UTF8.GetBytes(signString), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
-            var sign = Convert.ToBase64String(result);
-            return sign;
+            return Convert.ToBase64String(result);
         }
     }
 

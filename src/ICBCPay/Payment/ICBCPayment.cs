@@ -59,8 +59,8 @@ namespace QuasaRio.Payment.ICBCPay.Payment
                 logger.LogInformation("ICBCPayment:PlaceOrder:返回参数[" + baseParameter.MsgID + "]:" + responseObject);
                 // The result type parses and verifies the raw body; a verification failure throws
                 // InvalidOperationException carrying the MsgID.
-                var queryPayResult = new BaseResult<PlaceOrderResult>(responseObject);
-                if (queryPayResult.VerifySign(options.ICBCPublicKey))
+                var baseResult = new BaseResult<PlaceOrderResult>(responseObject);
+                if (baseResult.VerifySign(options.ICBCPublicKey))
                 {
                     logger.LogInformation("ICBCPayment:PlaceOrder:返回参数校验[" + baseParameter.MsgID + "]:true");
                 }
@@ -69,7 +69,7 @@ namespace QuasaRio.Payment.ICBCPay.Payment
                     logger.LogError("ICBCPayment:PlaceOrder:返回参数校验[" + baseParameter.MsgID + "]:false");
                     throw new InvalidOperationException("ICBCPayment:PlaceOrder:返回参数校验失败[" + baseParameter.MsgID + "]");
                 }
-                return queryPayResult.Content;
+                return baseResult.Content;
             }
         }
 
@@ -101,8 +101,8 @@ namespace QuasaRio.Payment.ICBCPay.Payment
                 var responseObject = await response.Content.ReadAsStringAsync();
                 logger.LogInformation("ICBCPayment:QueryOrder:返回参数[" + baseParameter.MsgID + "]:" + responseObject);
                 // Returns Content only when the signature check passes.
-                var queryPayResult = new BaseResult<QueryOrderResult>(responseObject);
-                if (queryPayResult.VerifySign(options.ICBCPublicKey))
+                var baseResult = new BaseResult<QueryOrderResult>(responseObject);
+                if (baseResult.VerifySign(options.ICBCPublicKey))
                 {
                     logger.LogInformation("ICBCPayment:QueryOrder:返回参数校验[" + baseParameter.MsgID + "]:true");
                 }
@@ -111,7 +111,7 @@ namespace QuasaRio.Payment.ICBCPay.Payment
                     logger.LogError("ICBCPayment:QueryOrder:返回参数校验[" + baseParameter.MsgID + "]:false");
                     throw new InvalidOperationException("ICBCPayment:QueryOrder:返回参数校验失败[" + baseParameter.MsgID + "]");
                 }
-                return queryPayResult.Content;
+                return baseResult.Content;
             }
         }
     }

@@ -58,10 +58,10 @@ namespace QuasaRio.Payment.ICBCPay.Refund
                 logger.LogInformation("ICBCRefund:ApplyRefund:返回参数[" + baseParameter.MsgID + "]:" + responseObject);
                 // The response is parsed before the HTTP status is checked; a non-success reply
                 // only fails if its signature fails.
-                var queryPayResult = new BaseResult<ApplyRefundResult>(responseObject);
+                var baseResult = new BaseResult<ApplyRefundResult>(responseObject);
                 // Any response whose signature does not match the bank public key throws, so
                 // Content is returned only after a successful check.
-                if (queryPayResult.VerifySign(options.ICBCPublicKey))
+                if (baseResult.VerifySign(options.ICBCPublicKey))
                 {
                     logger.LogInformation("ICBCRefund:ApplyRefund:返回参数校验[" + baseParameter.MsgID + "]:true");
                 }
@@ -70,7 +70,7 @@ namespace QuasaRio.Payment.ICBCPay.Refund
                     logger.LogError("ICBCRefund:ApplyRefund:返回参数校验[" + baseParameter.MsgID + "]:false");
                     throw new InvalidOperationException("ICBCRefund:ApplyRefund:返回参数校验失败[" + baseParameter.MsgID + "]");
                 }
-                return queryPayResult.Content;
+                return baseResult.Content;
             }
         }
 
@@ -105,8 +105,8 @@ namespace QuasaRio.Payment.ICBCPay.Refund
                 logger.LogInformation("ICBCRefund:QueryOrder:返回参数[" + baseParameter.MsgID + "]:" + responseObject);
                 // The response body and its verification result are both logged under the MsgID
                 // before anything is returned.
-                var queryPayResult = new BaseResult<QueryRefundResult>(responseObject);
-                if (queryPayResult.VerifySign(options.ICBCPublicKey))
+                var baseResult = new BaseResult<QueryRefundResult>(responseObject);
+                if (baseResult.VerifySign(options.ICBCPublicKey))
                 {
                     logger.LogInformation("ICBCRefund:QueryOrder:返回参数校验[" + baseParameter.MsgID + "]:true");
                 }
@@ -115,7 +115,7 @@ namespace QuasaRio.Payment.ICBCPay.Refund
                     logger.LogError("ICBCRefund:QueryOrder:返回参数校验[" + baseParameter.MsgID + "]:false");
                     throw new InvalidOperationException("ICBCRefund:QueryOrder:返回参数校验失败[" + baseParameter.MsgID + "]");
                 }
-                return queryPayResult.Content;
+                return baseResult.Content;
             }
         }
     }

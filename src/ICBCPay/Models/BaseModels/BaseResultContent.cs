@@ -30,5 +30,5 @@ public class BaseResultContent
     /// 是否成功
     /// </summary>
     [JsonIgnore]
-    public Boolean IsSucceed => ReturnCode == 0.ToString();
+    public Boolean IsSucceed => ReturnCode == "0";
 }
