@@ -19,14 +19,14 @@ namespace QuasaRio.Payment.NingBoPay
         /// <returns></returns>
         internal static string AesDecrypt(string content, string key)
         {
-            byte[] toEncryptArray = Convert.FromBase64String(content);
-            using var rm = Aes.Create();
-            rm.Key = Encoding.UTF8.GetBytes(key);
-            rm.Mode = CipherMode.CBC;
-            rm.IV = new byte[16];
-            rm.Padding = PaddingMode.PKCS7;
-            using ICryptoTransform cTransform = rm.CreateDecryptor();
-            byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+            byte[] toDecryptArray = Convert.FromBase64String(content);
+            using var aes = Aes.Create();
+            aes.Key = Encoding.UTF8.GetBytes(key);
+            aes.Mode = CipherMode.CBC;
+            aes.IV = new byte[16];
+            aes.Padding = PaddingMode.PKCS7;
+            using ICryptoTransform cTransform = aes.CreateDecryptor();
+            byte[] resultArray = cTransform.TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
             return Encoding.UTF8.GetString(resultArray);
         }
 
@@ -43,12 +43,12 @@ namespace QuasaRio.Payment.NingBoPay
         }
         internal static string AesEncrypt(byte[] val, string key)
         {
-            using var rm = Aes.Create();
-            rm.Key = Encoding.UTF8.GetBytes(key);
-            rm.Mode = CipherMode.CBC;
-            rm.IV = new byte[16];
-            rm.Padding = PaddingMode.PKCS7;
-            using ICryptoTransform cTransform = rm.CreateEncryptor();
+            using var aes = Aes.Create();
+            aes.Key = Encoding.UTF8.GetBytes(key);
+            aes.Mode = CipherMode.CBC;
+            aes.IV = new byte[16];
+            aes.Padding = PaddingMode.PKCS7;
+            using ICryptoTransform cTransform = aes.CreateEncryptor();
             byte[] resultArray = cTransform.TransformFinalBlock(val, 0, val.Length);
             return Convert.ToBase64String(resultArray);
         }
@@ -85,7 +85,7 @@ namespace QuasaRio.Payment.NingBoPay
                 {
                     byte[] bytes = SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(content));
                     rsa.FromXmlString(RSAHelper.RSAPublicKeyToDotNet(publicKey));
-                    return rsa.VerifyHash(bytes, Convert.FromBase64String(sign), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1); ;
+                    return rsa.VerifyHash(bytes, Convert.FromBase64String(sign), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
                 }
             }
             catch
@@ -112,20 +112,18 @@ namespace QuasaRio.Payment.NingBoPay
         }
         internal static byte[] RSAEncrypt(byte[] content, string publicKey)
         {
-            byte[] data = content;
             using (RSA rsa = RSA.Create())
             {
                 rsa.FromXmlString(RSAHelper.RSAPublicKeyToDotNet(publicKey));
-                return rsa.Encrypt(data, RSAEncryptionPadding.Pkcs1);
+                return rsa.Encrypt(content, RSAEncryptionPadding.Pkcs1);
             }
         }
         internal static byte[] RSADecrypt(byte[] content, string privateKey)
         {
-            byte[] data = content;
             using (RSA rsa = RSA.Create())
             {
                 rsa.FromXmlString(RSAHelper.RSAPrivateKeyToDotNet(privateKey));
-                return rsa.Decrypt(data, RSAEncryptionPadding.Pkcs1);
+                return rsa.Decrypt(content, RSAEncryptionPadding.Pkcs1);
             }
         }
 

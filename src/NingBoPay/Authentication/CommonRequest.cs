@@ -87,7 +87,7 @@ namespace QuasaRio.Payment.NingBoPay.Authentication
             string requestId = Guid.NewGuid().ToString("N");
             var token = await GetToken();
             // A fresh key for each call. The same key must decrypt the response, so it is kept
-            // local until line 817.
+            // local until the response is decrypted.
             string aesKey = Guid.NewGuid().ToString("N").Substring(0, 16).ToLower();
             var restRequest = SafetyTools.GetRequestContent(options.AppKey,
                                                             options.PrivateKey,

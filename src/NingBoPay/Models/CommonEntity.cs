@@ -38,11 +38,7 @@ namespace QuasaRio.Payment.NingBoPay.Models
             }
             //解密响应数据   
             result.ScrtData = SafetyTools.AesDecrypt(result.ScrtData, aesKey);
-            var isAES = false;
-            if (signKey.Length == 16)
-            {
-                isAES = true;
-            }
+            var isAES = signKey.Length == 16;
             if (isAES)
             {
                 //签名校验
@@ -87,11 +83,7 @@ namespace QuasaRio.Payment.NingBoPay.Models
         internal static CommonEntity CreateEncrypt(object data, string scrtSgnEncryptKey, string scrtDataEncryptKey, string scrtKeyEncryptKey)
         {
             var content = JsonConvert.SerializeObject(data, new JsonSerializerSettings() { NullValueHandling = NullValueHandling.Ignore });
-            var isAES = false;
-            if (scrtKeyEncryptKey.Length == 16)
-            {
-                isAES = true;
-            }
+            var isAES = scrtKeyEncryptKey.Length == 16;
 
             return new CommonEntity()
             {
