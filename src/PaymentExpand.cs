@@ -68,11 +68,10 @@ namespace QuasaRio.Payment
 
             services.AddSingleton<IICBCPayment, QuasaRio.Payment.ICBCPay.Payment.ICBCPayment>();
             //返回一个服务定义，用于注入自定义信息获取实现类
-            var services_ICBC = new ICBCService()
+            return new ICBCService()
             {
                 ServiceCollection = services,
             };
-            return services_ICBC;
         }
 
         /// <summary>
@@ -116,11 +115,10 @@ namespace QuasaRio.Payment
             services.AddSingleton<IICBCMerchant, QuasaRio.Payment.ICBCPay.Merchant.ICBCMerchant>();
 
             //返回一个服务定义，用于注入自定义支付接口类
-            var services_ICBC = new ICBCService()
+            return new ICBCService()
             {
                 ServiceCollection = services,
             };
-            return services_ICBC;
         }
 
         /// <summary>
@@ -147,11 +145,10 @@ namespace QuasaRio.Payment
 
             services.AddSingleton<IICBCRefund, QuasaRio.Payment.ICBCPay.Refund.ICBCRefund>();
             //返回一个服务定义，用于注入自定义信息获取实现类
-            var services_ICBC = new ICBCService()
+            return new ICBCService()
             {
                 ServiceCollection = services,
             };
-            return services_ICBC;
         }
 
         /// <summary>
@@ -208,11 +205,10 @@ namespace QuasaRio.Payment
 
             services.AddSingleton<IABCPayment, QuasaRio.Payment.ABCPay.Payment.ABCPayment>();
             //返回一个服务定义，用于注入自定义信息获取实现类
-            var services_ABC = new ABCService()
+            return new ABCService()
             {
                 ServiceCollection = services,
             };
-            return services_ABC;
         }
 
         /// <summary>
@@ -257,11 +253,10 @@ namespace QuasaRio.Payment
             services.AddSingleton<IABCMerchant, QuasaRio.Payment.ABCPay.Merchant.ABCMerchant>();
 
             //返回一个服务定义，用于注入自定义支付接口类
-            var services_ABC = new ABCService()
+            return new ABCService()
             {
                 ServiceCollection = services,
             };
-            return services_ABC;
         }
 
         /// <summary>
@@ -303,11 +298,10 @@ namespace QuasaRio.Payment
 
             services.AddSingleton<IABCRefund, QuasaRio.Payment.ABCPay.Refund.ABCRefund>();
             //返回一个服务定义，用于注入自定义信息获取实现类
-            var services_ABC = new ABCService()
+            return new ABCService()
             {
                 ServiceCollection = services,
             };
-            return services_ABC;
         }
 
         /// <summary>
@@ -335,11 +329,10 @@ namespace QuasaRio.Payment
 
             services.AddSingleton<IABCTransfer, QuasaRio.Payment.ABCPay.Transfer.ABCTransfer>();
             //返回一个服务定义，用于注入自定义信息获取实现类
-            var services_ABC = new ABCService()
+            return new ABCService()
             {
                 ServiceCollection = services,
             };
-            return services_ABC;
         }
 
         /// <summary>
@@ -426,11 +419,10 @@ namespace QuasaRio.Payment
             services.AddSingleton<ICommonRequest, CommonRequest>();
             services.AddSingleton<INingBoPayment, NingBoPayment>();
             //返回一个宁波服务，用于注入自定义NingBoPayment接口类
-            var services_NingBo = new NingBoService()
+            return new NingBoService()
             {
                 ServiceCollection = services,
             };
-            return services_NingBo;
         }
         #endregion
     }

@@ -206,7 +206,7 @@ namespace QuasaRio.Payment.Gateway
                     MerchantConfigure merchantConfigure = gatewayService?.OnPlaceOrderFront(publicParameter.MerchantNo, placeOrder, channelConfig);
                     // Unlike placing an order, the subsidy path always calls the channel, whatever
                     // the amount.
-                    PlaceOrderResult placeOrderResult = (await (Task<PlaceOrderResult>)DynamicExecute(context.RequestServices, channelConfig, DynamicExecuteMethod.支付下单, context, options, merchantConfigure.GetOrder(), placeOrder, channelConfig));
+                    PlaceOrderResult placeOrderResult = await (Task<PlaceOrderResult>)DynamicExecute(context.RequestServices, channelConfig, DynamicExecuteMethod.支付下单, context, options, merchantConfigure.GetOrder(), placeOrder, channelConfig);
                     placeOrderResult = gatewayService?.OnPlaceOrderAfter(publicParameter.MerchantNo, placeOrder, placeOrderResult);
                     reData = PublicParameter.CreateResult(publicParameter.MerchantNo, key, placeOrderResult);
                 }
